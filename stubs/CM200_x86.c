@@ -128,7 +128,7 @@ static int16_t make_frame(Frame *f, uint8_t mode, uint32_t id, uint8_t rtr, uint
 }
 
 /* Job 1: find boards */
-uint16_t CM200_GetDllVersion(void) { return DLL_VERSION; }
+uint16_t CM200_GetDllVersion(void) { tick(); return DLL_VERSION; }
 
 int16_t CM200_GetBoardInf(uint8_t bn, uint32_t *vid, uint32_t *did, uint32_t *svid, uint32_t *sdid, uint32_t *saux, uint32_t *irq) {
     KNOWN(bn) (void)b;
@@ -231,3 +231,133 @@ int16_t CM200_ClearRxSoftBuffer(uint8_t bn, uint8_t pn) { PORT(bn, pn) p->rx_hea
 int16_t CM200_ClearTxSoftBuffer(uint8_t bn, uint8_t pn) { PORT(bn, pn) p->tx_timeout = 0; return ERR_NO_ERR; }
 int16_t CM200_ClearBufferStatus(uint8_t bn, uint8_t pn) { PORT(bn, pn) p->tx_timeout = 0; return ERR_NO_ERR; }
 int16_t CM200_ClearSoftBuffer(uint8_t bn, uint8_t pn) { PORT(bn, pn) can_reset(p); return ERR_NO_ERR; }
+
+/* Job 5: cyclic frames */
+int16_t CM200_AddCyclicTxMsg(uint8_t bn, uint8_t pn, uint8_t mode, uint32_t id, uint8_t rtr, uint8_t len, uint8_t *data, uint32_t period, uint32_t times, uint8_t *handle) {
+    PORT(bn, pn)
+    Frame f;
+    int16_t err = make_frame(&f, mode, id, rtr, len, data);
+    if (err != ERR_NO_ERR) return err;
+    for (int k = 0; k < CYCLIC_MSGS; k++)
+        if (!p->cyclic[k].used) {
+            p->cyclic[k] = (Cyclic){ .frame = f, .period = period, .times = times, .used = 1 };
+            *handle = (uint8_t)k;
+            return ERR_NO_ERR;
+        }
+    return ERR_SYS_SET_CYCLIC_MSG_ERROR;
+}
+static Cyclic *cyclic(Port *p, uint8_t handle) { return handle < CYCLIC_MSGS && p->cyclic[handle].used ? &p->cyclic[handle] : NULL; }
+#define CYCLIC(bn, pn, h) PORT(bn, pn) Cyclic *c = cyclic(p, h); if (!c) return ERR_SYS_SET_CYCLIC_MSG_ERROR;
+
+int16_t CM200_EnableCyclicTxMsg(uint8_t bn, uint8_t pn, uint8_t h) {
+    CYCLIC(bn, pn, h)
+    c->enabled = 1;
+    c->due = (uint64_t)now_us() / 1000;
+    tick();
+    return ERR_NO_ERR;
+}
+int16_t CM200_DisableCyclicTxMsg(uint8_t bn, uint8_t pn, uint8_t h) { CYCLIC(bn, pn, h) c->enabled = 0; return ERR_NO_ERR; }
+int16_t CM200_DeleteCyclicTxMsg(uint8_t bn, uint8_t pn, uint8_t h) { CYCLIC(bn, pn, h) memset(c, 0, sizeof *c); return ERR_NO_ERR; }
+int16_t CM200_CheckCyclicTxRestMsg(uint8_t bn, uint8_t pn, uint8_t h, uint32_t *rest) { CYCLIC(bn, pn, h) *rest = c->times - c->sent; return ERR_NO_ERR; }
+
+/* Job 6: DPRAM, little-endian */
+#define DPRAM(bn, addr, n) ACTIVE(bn) if ((addr) + (n) > DPRAM_SIZE) return ERR_DPRAM_ADDR_OVER_RANGE;
+static int16_t dpram_write(uint8_t bn, uint16_t addr, uint32_t value, int n) {
+    DPRAM(bn, addr, n)
+    for (int i = 0; i < n; i++) b->dpram[addr + i] = (uint8_t)(value >> 8 * i);
+    return ERR_NO_ERR;
+}
+static int16_t dpram_read(uint8_t bn, uint16_t addr, uint32_t *value, int n) {
+    DPRAM(bn, addr, n)
+    *value = 0;
+    for (int i = 0; i < n; i++) *value |= (uint32_t)b->dpram[addr + i] << 8 * i;
+    return ERR_NO_ERR;
+}
+int16_t CM200_DPRAMWriteByte(uint8_t bn, uint16_t addr, uint8_t data) { return dpram_write(bn, addr, data, 1); }
+int16_t CM200_DPRAMWriteWord(uint8_t bn, uint16_t addr, uint16_t data) { return dpram_write(bn, addr, data, 2); }
+int16_t CM200_DPRAMWriteDword(uint8_t bn, uint16_t addr, uint32_t data) { return dpram_write(bn, addr, data, 4); }
+int16_t CM200_DPRAMReadByte(uint8_t bn, uint16_t addr, uint8_t *data) {
+    uint32_t v = 0; int16_t err = dpram_read(bn, addr, &v, 1); *data = (uint8_t)v; return err;
+}
+int16_t CM200_DPRAMReadWord(uint8_t bn, uint16_t addr, uint16_t *data) {
+    uint32_t v = 0; int16_t err = dpram_read(bn, addr, &v, 2); *data = (uint16_t)v; return err;
+}
+int16_t CM200_DPRAMReadDword(uint8_t bn, uint16_t addr, uint32_t *data) { return dpram_read(bn, addr, data, 4); }
+int16_t CM200_DPRAMWriteMultiByte(uint8_t bn, uint16_t addr, uint8_t *data, uint16_t n) { DPRAM(bn, addr, n) memcpy(b->dpram + addr, data, n); return ERR_NO_ERR; }
+int16_t CM200_DPRAMReadMultiByte(uint8_t bn, uint16_t addr, uint8_t *data, uint16_t n) { DPRAM(bn, addr, n) memcpy(data, b->dpram + addr, n); return ERR_NO_ERR; }
+int16_t CM200_DPRAMMemset(uint8_t bn, uint16_t addr, uint8_t data, uint16_t n) { DPRAM(bn, addr, n) memset(b->dpram + addr, data, n); return ERR_NO_ERR; }
+
+/* Job 7: the user program on the board's MCU, which echoes commands and interrupts while it runs */
+int16_t CM200_RunUserProgram(uint8_t bn) { ACTIVE(bn) b->user_running = 1; return ERR_NO_ERR; }
+int16_t CM200_EndUserProgram(uint8_t bn) { ACTIVE(bn) b->user_running = 0; return ERR_NO_ERR; }
+int16_t CM200_SendCmd(uint8_t bn, uint8_t *data, uint16_t n) {
+    ACTIVE(bn)
+    if (n > CMD_SIZE) return ERR_SIZE_OF_DATA_OVER_RANGE;
+    if (b->user_running) { memcpy(b->reply, data, n); b->reply_len = n; b->reply_ready = 1; }
+    return ERR_NO_ERR;
+}
+int16_t CM200_ReceiveCmd(uint8_t bn, uint8_t *data, uint16_t *n) {
+    ACTIVE(bn)
+    if (!b->reply_ready) return ERR_SYS_NO_DPRAM_COMMDAND;
+    memcpy(data, b->reply, b->reply_len);
+    *n = b->reply_len; b->reply_ready = 0;
+    return ERR_NO_ERR;
+}
+int16_t CM200_ClearReceiveCmd(uint8_t bn) { ACTIVE(bn) b->reply_ready = 0; return ERR_NO_ERR; }
+int16_t CM200_InstallUserISR(uint8_t bn, void (*isr)(void)) {
+    ACTIVE(bn)
+    if (b->isr) return ERR_SYS_USERISR_ALREADY_INSTALL;
+    b->isr = isr;
+    return ERR_NO_ERR;
+}
+int16_t CM200_RemoveUserISR(uint8_t bn) { ACTIVE(bn) b->isr = NULL; return ERR_NO_ERR; }
+int16_t CM200_DPRAMInttToMCU(uint8_t bn, uint8_t type) {
+    ACTIVE(bn)
+    if (!b->user_running) return ERR_NO_ERR;
+    b->intt_type = type;
+    if (b->isr) b->isr();
+    return ERR_NO_ERR;
+}
+int16_t CM200_ReadUserInttType(uint8_t bn, uint8_t *type) { ACTIVE(bn) *type = b->intt_type; return ERR_NO_ERR; }
+
+/* Job 8: firmware update */
+#define DOWNLOAD_MODE(bn) ACTIVE(bn) if (!b->download_mode) return ERR_FIRMWARE_MODE_ERROR;
+int16_t CM200_Load_IntoDownloadMode(uint8_t bn) { ACTIVE(bn) b->download_mode = 1; return ERR_NO_ERR; }
+int16_t CM200_Load_Init(uint8_t bn) { DOWNLOAD_MODE(bn) b->image_len = 0; return ERR_NO_ERR; }
+int16_t CM200_Load_DownloadData(uint8_t bn, uint32_t offset, uint32_t len, uint8_t *data) {
+    DOWNLOAD_MODE(bn) (void)data;
+    if ((uint64_t)offset + len > IMAGE_SIZE) return ERR_SYS_SIZE_OF_DATA_OVER_RANGE;
+    if (offset + len > b->image_len) b->image_len = offset + len;
+    return ERR_NO_ERR;
+}
+int16_t CM200_Load_SetFirmwareInfo(uint8_t bn, uint8_t *name, int16_t year, uint8_t month, uint8_t day, uint8_t hour, uint8_t minute, uint8_t second, uint32_t size) {
+    DOWNLOAD_MODE(bn)
+    if (strnlen((const char *)name, sizeof b->fw_name) == sizeof b->fw_name) return ERR_SIZE_OF_NAME_OVER_RANGE;
+    if (size != b->image_len) return ERR_SYS_SET_FW_INFO_ERROR;
+    strcpy(b->fw_name, (const char *)name);
+    b->fw_year = year; b->fw_month = month; b->fw_day = day;
+    b->fw_hour = hour; b->fw_minute = minute; b->fw_second = second; b->fw_size = size;
+    b->has_fw = 1;
+    return ERR_NO_ERR;
+}
+int16_t CM200_Load_GetFirmwareInfo(uint8_t bn, uint8_t *name, int16_t *year, uint8_t *month, uint8_t *day, uint8_t *hour, uint8_t *minute, uint8_t *second, uint32_t *size) {
+    ACTIVE(bn)
+    if (!b->has_fw) return ERR_SYS_NO_FW_EXIST_ERROR;
+    strcpy((char *)name, b->fw_name);
+    *year = b->fw_year; *month = b->fw_month; *day = b->fw_day;
+    *hour = b->fw_hour; *minute = b->fw_minute; *second = b->fw_second; *size = b->fw_size;
+    return ERR_NO_ERR;
+}
+int16_t CM200_Load_GetMCUStatus(uint8_t bn, uint32_t *status) { ACTIVE(bn) *status = (uint32_t)(b->download_mode | b->has_fw << 1); return ERR_NO_ERR; }
+int16_t CM200_Load_GetBLFirmwareVer(uint8_t bn, uint16_t *version) { ACTIVE(bn) *version = BOOT_LOADER_VERSION; return ERR_NO_ERR; }
+int16_t CM200_Load_RunProgram(uint8_t bn) {
+    ACTIVE(bn)
+    if (!b->has_fw) return ERR_SYS_NO_FW_EXIST_ERROR;
+    b->download_mode = 0;
+    return ERR_NO_ERR;
+}
+int16_t CM200_Load_Reset(uint8_t bn) {
+    int16_t err = CM200_Load_RunProgram(bn);
+    if (err == ERR_NO_ERR) hardware_reset(&boards[bn]);
+    return err;
+}
