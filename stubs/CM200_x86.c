@@ -127,7 +127,7 @@ static int16_t make_frame(Frame *f, uint8_t mode, uint32_t id, uint8_t rtr, uint
     return ERR_NO_ERR;
 }
 
-/* Job 1: find boards */
+/* Find boards */
 uint16_t CM200_GetDllVersion(void) { tick(); return DLL_VERSION; }
 
 int16_t CM200_GetBoardInf(uint8_t bn, uint32_t *vid, uint32_t *did, uint32_t *svid, uint32_t *sdid, uint32_t *saux, uint32_t *irq) {
@@ -161,7 +161,7 @@ int16_t CM200_GetCPM200BoardSwitchNo(uint8_t index, uint8_t *sw) { return switch
 int16_t CM200_GetCardPortNum(uint8_t bn, uint8_t *n) { KNOWN(bn) (void)b; *n = table[bn].ports; return ERR_NO_ERR; }
 int16_t CM200_GetDipSWValue(uint8_t bn, uint8_t *sw) { KNOWN(bn) (void)b; *sw = bn; return ERR_NO_ERR; }
 
-/* Job 2: open and manage a board */
+/* Open and manage a board */
 int16_t CM200_ActiveBoard(uint8_t bn) {
     KNOWN(bn)
     if (b->active) return ERR_BOARD_ALREADY_ACTIVE_ERROR;
@@ -185,7 +185,7 @@ int16_t CM200_SetSystemDebugMsg(uint8_t bn, uint8_t mode) {
     return ERR_NO_ERR;
 }
 
-/* Job 3: configure CAN ports */
+/* Configure CAN ports */
 int16_t CM200_SetCANConfig(uint8_t bn, uint8_t pn, uint32_t baud, uint32_t sample, uint8_t filter, uint32_t arbit, uint32_t mask) {
     PORT(bn, pn)
     if (baud < 1 || baud > 1000000 || sample < 1 || sample > 99 || filter > 1) return ERR_SYS_CAN_CONFIG_ERROR;
@@ -207,7 +207,7 @@ int16_t CM200_CANGetStatus(uint8_t bn, uint8_t pn, uint8_t *status) {
     return ERR_NO_ERR;
 }
 
-/* Job 4: send and receive frames */
+/* Send and receive frames */
 int16_t CM200_SendCANMsg(uint8_t bn, uint8_t pn, uint8_t mode, uint32_t id, uint8_t rtr, uint8_t len, uint8_t *data) {
     PORT(bn, pn) (void)p;
     Frame f;
@@ -232,7 +232,7 @@ int16_t CM200_ClearTxSoftBuffer(uint8_t bn, uint8_t pn) { PORT(bn, pn) p->tx_tim
 int16_t CM200_ClearBufferStatus(uint8_t bn, uint8_t pn) { PORT(bn, pn) p->tx_timeout = 0; return ERR_NO_ERR; }
 int16_t CM200_ClearSoftBuffer(uint8_t bn, uint8_t pn) { PORT(bn, pn) can_reset(p); return ERR_NO_ERR; }
 
-/* Job 5: cyclic frames */
+/* Cyclic frames */
 int16_t CM200_AddCyclicTxMsg(uint8_t bn, uint8_t pn, uint8_t mode, uint32_t id, uint8_t rtr, uint8_t len, uint8_t *data, uint32_t period, uint32_t times, uint8_t *handle) {
     PORT(bn, pn)
     Frame f;
@@ -260,7 +260,7 @@ int16_t CM200_DisableCyclicTxMsg(uint8_t bn, uint8_t pn, uint8_t h) { CYCLIC(bn,
 int16_t CM200_DeleteCyclicTxMsg(uint8_t bn, uint8_t pn, uint8_t h) { CYCLIC(bn, pn, h) memset(c, 0, sizeof *c); return ERR_NO_ERR; }
 int16_t CM200_CheckCyclicTxRestMsg(uint8_t bn, uint8_t pn, uint8_t h, uint32_t *rest) { CYCLIC(bn, pn, h) *rest = c->times - c->sent; return ERR_NO_ERR; }
 
-/* Job 6: DPRAM, little-endian */
+/* DPRAM, little-endian */
 #define DPRAM(bn, addr, n) ACTIVE(bn) if ((addr) + (n) > DPRAM_SIZE) return ERR_DPRAM_ADDR_OVER_RANGE;
 static int16_t dpram_write(uint8_t bn, uint16_t addr, uint32_t value, int n) {
     DPRAM(bn, addr, n)
@@ -287,7 +287,7 @@ int16_t CM200_DPRAMWriteMultiByte(uint8_t bn, uint16_t addr, uint8_t *data, uint
 int16_t CM200_DPRAMReadMultiByte(uint8_t bn, uint16_t addr, uint8_t *data, uint16_t n) { DPRAM(bn, addr, n) memcpy(data, b->dpram + addr, n); return ERR_NO_ERR; }
 int16_t CM200_DPRAMMemset(uint8_t bn, uint16_t addr, uint8_t data, uint16_t n) { DPRAM(bn, addr, n) memset(b->dpram + addr, data, n); return ERR_NO_ERR; }
 
-/* Job 7: the user program on the board's MCU, which echoes commands and interrupts while it runs */
+/* The user program on the board's MCU, which echoes commands and interrupts while it runs */
 int16_t CM200_RunUserProgram(uint8_t bn) { ACTIVE(bn) b->user_running = 1; return ERR_NO_ERR; }
 int16_t CM200_EndUserProgram(uint8_t bn) { ACTIVE(bn) b->user_running = 0; return ERR_NO_ERR; }
 int16_t CM200_SendCmd(uint8_t bn, uint8_t *data, uint16_t n) {
@@ -320,7 +320,7 @@ int16_t CM200_DPRAMInttToMCU(uint8_t bn, uint8_t type) {
 }
 int16_t CM200_ReadUserInttType(uint8_t bn, uint8_t *type) { ACTIVE(bn) *type = b->intt_type; return ERR_NO_ERR; }
 
-/* Job 8: firmware update */
+/* Firmware update */
 #define DOWNLOAD_MODE(bn) ACTIVE(bn) if (!b->download_mode) return ERR_FIRMWARE_MODE_ERROR;
 int16_t CM200_Load_IntoDownloadMode(uint8_t bn) { ACTIVE(bn) b->download_mode = 1; return ERR_NO_ERR; }
 int16_t CM200_Load_Init(uint8_t bn) { DOWNLOAD_MODE(bn) b->image_len = 0; return ERR_NO_ERR; }
