@@ -66,16 +66,12 @@ namespace CM200_Net
         public const Int16 ERR_SYS_SOFTBUFF_IS_EMPTY = (SYS_ERR_CODE_BASE + 0x0C);
         public const Int16 ERR_SYS_SOFTBUFF_IS_FULL = (SYS_ERR_CODE_BASE + 0x0D);
         public const Int16 ERR_SYS_USERISR_ALREADY_INSTALL = (SYS_ERR_CODE_BASE + 0x0E);
-        /// <summary>
-        /// The offset is written in decimal, so 0x100 + 15 = 0x10F (271), which continues the hex
-        /// sequence without a gap.
-        /// </summary>
-        public const short ERR_SYS_NO_DPRAM_COMMDAND = (SYS_ERR_CODE_BASE + 15);
+        public const short ERR_SYS_NO_DPRAM_COMMDAND = (SYS_ERR_CODE_BASE + 0x0F);
 
         /// <summary>
-        /// 0x100 + 16 = 0x110 (272), which keeps the sequence unbroken before 0x111.
+        /// 0x100 + 0x10 = 0x110 (272), which keeps the sequence unbroken before 0x111.
         /// </summary>
-        public const short ERR_SYS_DOWNLOAD_DATA_ERROR = (SYS_ERR_CODE_BASE + 16);
+        public const short ERR_SYS_DOWNLOAD_DATA_ERROR = (SYS_ERR_CODE_BASE + 0x10);
         public const Int16 ERR_SYS_GET_FW_INFO_ERROR = (SYS_ERR_CODE_BASE + 0x11);
         public const Int16 ERR_SYS_SET_FW_INFO_ERROR = (SYS_ERR_CODE_BASE + 0x12);
         public const Int16 ERR_SYS_NO_FW_EXIST_ERROR = (SYS_ERR_CODE_BASE + 0x13);
